@@ -65,7 +65,7 @@ namespace WebApplication11.Tests
             await Insert("Name=Alpha");
             Assert.Equal("{\"key\":1,\"name\":\"Alpha\"}", await Post("/Foos/Remove", "key=1"));
             Assert.Contains("\"count\":0", await Post("/Foos/DataSource", ""));
-            await Post("/Foos/Remove", "key=1", HttpStatusCode.InternalServerError);
+            Assert.Contains("An error occurred", await Post("/Foos/Remove", "key=1", HttpStatusCode.InternalServerError));
         }
 
         [Fact]
@@ -80,6 +80,21 @@ namespace WebApplication11.Tests
         public async Task CurrentUserIsNoneWhenNobodyIsSignedIn()
         {
             Assert.Equal(HttpStatusCode.NoContent, (await client.GetAsync("/Foos/CurrentUser")).StatusCode);
+        }
+
+        [Fact]
+        public async Task HomePagesRender()
+        {
+            Assert.Contains("<h2>WebApplication11</h2>", await client.GetStringAsync("/"));
+            Assert.Contains("Your application description page.", await client.GetStringAsync("/Home/About"));
+            Assert.Contains("Your contact page.", await client.GetStringAsync("/Home/Contact"));
+            Assert.Contains("An error occurred", await client.GetStringAsync("/Home/Error"));
+        }
+
+        [Fact]
+        public async Task FoosPageServesTheGrid()
+        {
+            Assert.Contains("/Foos/DataSource", await client.GetStringAsync("/Foos"));
         }
 
         [Theory]
