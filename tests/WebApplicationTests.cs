@@ -60,12 +60,12 @@ namespace WebApplication11.Tests
         }
 
         [Fact]
-        public async Task RemoveDeletesTheRecordAndFailsOnAMissingKey()
+        public async Task RemoveDeletesTheRecordAndAnswersNotFoundForAMissingKey()
         {
             await Insert("Name=Alpha");
             Assert.Equal("{\"key\":1,\"name\":\"Alpha\"}", await Post("/Foos/Remove", "key=1"));
             Assert.Contains("\"count\":0", await Post("/Foos/DataSource", ""));
-            Assert.Contains("An error occurred", await Post("/Foos/Remove", "key=1", HttpStatusCode.InternalServerError));
+            await Post("/Foos/Remove", "key=1", HttpStatusCode.NotFound);
         }
 
         [Fact]

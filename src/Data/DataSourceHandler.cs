@@ -113,8 +113,10 @@ namespace WebApplication11.Data
         public virtual async Task<IActionResult> RemoveAsync(K key)
         {
 
-            // If no record matches the key, null comes back and is passed to Remove.
+            // If no record matches the key, null comes back and the reply is Not Found.
             var data = await Extensions.FindAsync<M, K>(DB.Set<M>(), key);
+            if (data == null)
+                return Controller.NotFound();
             DB.Remove(data);
             await DB.SaveChangesAsync();
             return Controller.Json(data);
