@@ -16,9 +16,7 @@ namespace WebApplication11.Data
         {
             // Matches on the model's Key with Equals and returns the first hit, or null when
             // nothing matches.
-            var Data = await dbset.FirstOrDefaultAsync(a => (a.Key.Equals(key)));
-
-            return Data;
+            return await dbset.FirstOrDefaultAsync(a => a.Key.Equals(key));
         }
 
 
