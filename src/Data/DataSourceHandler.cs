@@ -57,9 +57,9 @@ namespace WebApplication11.Data
             // only the fields named in the request are selected.
             if (dm.Aggregates != null)
             {
-                List<string> Searches = new List<string>();
-                for (int i = 0; i < dm.Aggregates.Count; i++) Searches.Add((dm.Aggregates[i].Field));
-                result.aggregate = operation.PerformSelect(DataSource, Searches);
+                List<string> AggregateFields = new List<string>();
+                for (int i = 0; i < dm.Aggregates.Count; i++) AggregateFields.Add(dm.Aggregates[i].Field);
+                result.aggregate = operation.PerformSelect(DataSource, AggregateFields);
 
             }
             // Sorting must come before skip and take, otherwise each page would be cut from an
@@ -77,8 +77,8 @@ namespace WebApplication11.Data
                 DataSource = operation.PerformTake(DataSource, dm.Take);
 
             List<M> Records = new List<M>();
-            foreach (M order in DataSource)
-                Records.Add(order);
+            foreach (M record in DataSource)
+                Records.Add(record);
 
             result.result = Records;
             foreach (var item in result.result)
